@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using BepInEx;
 using BepInEx.Configuration;
-using Cooler;
 using DBZUtils;
 using R2API;
 using RoR2;
@@ -54,7 +53,7 @@ namespace Cooler.Tests
         [Fact]
         public void PluginLoadRegistersBankProjectileTokensStatesHookAndCatalog()
         {
-            Plugin.Body("Cooler (4th Form)Body");
+            Plugin.Body("Cooler (4th Form)Body"); // loads the plug-in
             var bank = new MemoryStream();
             typeof(MainPlugin).Assembly.GetManifestResourceStream("Cooler.Cooler.bnk").CopyTo(bank);
             Assert.Equal(bank.ToArray(), Assert.Single(SoundAPI.SoundBanks));
