@@ -49,26 +49,17 @@ namespace UnityEngine
             transform = AddComponent<Transform>();
         }
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public Transform transform { get; private set; }
 
+        // Adds the component and, as Unity does for a MonoBehaviour, runs its Awake at once.
         public T AddComponent<T>() where T : Component
         {
-            return (T)AddComponent(typeof(T));
-        }
-
-        // Adds the component and, as Unity does for a MonoBehaviour, runs its Awake at once.
-        public Component AddComponent(Type componentType)
-        {
-            var component = (Component)Activator.CreateInstance(componentType);
+            T component = Activator.CreateInstance<T>();
             component.gameObject = this;
             components.Add(component);
             if (component is MonoBehaviour)
             {
-                MethodInfo awake = componentType.GetMethod("Awake", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                MethodInfo awake = typeof(T).GetMethod("Awake", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
                 if (awake != null)
                     awake.Invoke(component, null);
             }
