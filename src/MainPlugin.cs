@@ -90,8 +90,6 @@ namespace Cooler
             // Create a DBZ Survivor
             SurvivorDef survivorDef = null;
 
-            ChildLocator childLocator = BodyPrefab.GetComponent<ChildLocator>();
-
             // Fills survivorDef through the ref parameter. Every later use of survivorDef depends
             // on this call having assigned it.
             var bodyPrefab = DBZSurvivors.SetupNewDBZSurvivor(BodyPrefab, SURVIVORNAME, ref survivorDef);
@@ -394,7 +392,7 @@ namespace Cooler
                     break;
                 case SURVIVORNAME3:
                     // Only the gold form gets an aim indicator.
-                    DBZAimIndicator aimIndicator = bodyPrefab.gameObject.AddComponent<DBZAimIndicator>();
+                    bodyPrefab.gameObject.AddComponent<DBZAimIndicator>();
 
                     AddPrimary(locator);
                     // Secondary must be added before the special. The secondary step adds

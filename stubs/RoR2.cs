@@ -71,10 +71,6 @@ namespace RoR2
         public bool hidden;
     }
 
-    public class ChildLocator : MonoBehaviour
-    {
-    }
-
     public class CharacterModel : MonoBehaviour
     {
         public struct RendererInfo
